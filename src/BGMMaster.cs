@@ -12,6 +12,7 @@ public class BGMMaster : MonoBehaviour
     int currentAudioClip = 999999999;
     public AudioClip[] BGMMusics;
     float audioTime;
+    int pausedAudioClip;
     bool paused;
     bool fadeInSwitch;
     bool fadeOutSwitch;
@@ -97,13 +98,14 @@ public class BGMMaster : MonoBehaviour
         {
             // The first call saves the playback position before stopping.
             audioTime = audioPlayer.time;
+            pausedAudioClip = currentAudioClip;
             stopSound();
             paused = true;
         }
         else
         {
             stopSound();
-            playSound(currentAudioClip, audioTime, false, 0);
+            playSound(pausedAudioClip, audioTime, false, 0);
             paused = false;
         }
     }

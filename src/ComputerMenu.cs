@@ -405,7 +405,7 @@ public class ComputerMenu : MonoBehaviour
     void SettingUpLevelSelections()
     {
         //Read from save what levels are available
-        string pcsavedir = "Save\\Save Information.csv";
+        string pcsavedir = "Save/Save Information.csv";
         //We get the text from save
         StreamReader reader = new StreamReader(pcsavedir);
         string text = reader.ReadLine();

@@ -414,6 +414,10 @@ public class PlayerScript : MonoBehaviour
         if (!gotHit && !shieldOn)
         {
             changeHp(-1);
+            if (gauntletMaster != null)
+            {
+                gauntletMaster.GetComponent<GauntletMain>().takeHit();
+            }
             if (hp <= 0)
             {
 
@@ -425,6 +429,10 @@ public class PlayerScript : MonoBehaviour
                 if (GameObject.FindGameObjectWithTag("GameMaster") != null)
                 {
                     GameObject.FindGameObjectWithTag("GameMaster").GetComponent<GameMaster>().playerDestroyed();
+                }
+                if (gauntletMaster != null)
+                {
+                    gauntletMaster.GetComponent<GauntletMain>().GameOver();
                 }
 
                 //Destory the player object
@@ -451,6 +459,10 @@ public class PlayerScript : MonoBehaviour
         if (GameObject.FindGameObjectWithTag("GameMaster") != null)
         {
             GameObject.FindGameObjectWithTag("GameMaster").GetComponent<GameMaster>().playerDestroyed();
+        }
+        if (gauntletMaster != null)
+        {
+            gauntletMaster.GetComponent<GauntletMain>().GameOver();
         }
         Destroy(this.gameObject);
     }

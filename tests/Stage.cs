@@ -1,0 +1,81 @@
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+// The tests share the stand-in's one process state, so they run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test starts from a reset stand-in, in the folder that holds the save file. The audio
+/// object is made once, as the game keeps it: ExtensionMethods finds its masters only once.
+/// </summary>
+public abstract class Stage
+{
+    static GameObject audio;
+
+    protected Stage(string scene = "Level1")
+    {
+        string root = System.AppContext.BaseDirectory;
+        while (!File.Exists(Path.Combine(root, "Save", "Save Information.csv")))
+        {
+            root = Path.GetDirectoryName(root);
+        }
+        Directory.SetCurrentDirectory(root);
+        if (audio == null)
+        {
+            Host.Reset(scene);
+            audio = Build.Audio();
+            Host.Step();
+        }
+        Host.Reset(scene, audio);
+        foreach (AudioSource source in audio.GetComponentsInChildren<AudioSource>())
+        {
+            source.volume = 1;
+            source.clipsPlayed.Clear();
+        }
+        Music.stopSound();
+        Music.MaxVolume = 1;
+    }
+
+    protected static BGMMaster Music => audio.GetComponentInChildren<BGMMaster>();
+    protected static AudioSource MusicSource => Music.GetComponent<AudioSource>();
+    protected static AudioSource EffectsSource => audio.GetComponentInChildren<SFXMaster>().GetComponent<AudioSource>();
+
+    /// <summary>A press that starts in the next frame and ends after it.</summary>
+    protected static void Press(string button)
+    {
+        Input.SetButton(button, true);
+        Host.Step();
+        Input.SetButton(button, false);
+    }
+
+    protected static void Press(KeyCode key)
+    {
+        Input.SetKey(key, true);
+        Host.Step();
+        Input.SetKey(key, false);
+    }
+
+    /// <summary>Reads a script's private state.</summary>
+    protected static T Private<T>(object target, string field) =>
+        (T)target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
+
+    protected static int Count(string tag) => GameObject.FindGameObjectsWithTag(tag).Length;
+
+    protected static int CountNamed(string name) => Object.FindObjectsOfType<Transform>().Count(t => t.name == name);
+
+    /// <summary>Steps until the condition holds, at most the given number of frames.</summary>
+    protected static int StepUntil(System.Func<bool> done, int frames = 3000)
+    {
+        int stepped = 0;
+        while (!done() && stepped < frames)
+        {
+            Host.Step();
+            stepped++;
+        }
+        Assert.True(done(), "condition not reached in " + frames + " frames");
+        return stepped;
+    }
+}
