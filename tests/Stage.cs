@@ -62,6 +62,22 @@ public abstract class Stage
     protected static T Private<T>(object target, string field) =>
         (T)target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
 
+    /// <summary>Gives each unset public object or text field of a script a child of the parent, named after the field.</summary>
+    protected static void Fill(Component script, GameObject parent)
+    {
+        foreach (FieldInfo field in script.GetType().GetFields().Where(f => f.GetValue(script) == null))
+        {
+            if (field.FieldType == typeof(GameObject))
+            {
+                field.SetValue(script, Build.Object(field.Name, parent: parent));
+            }
+            else if (field.FieldType == typeof(UnityEngine.UI.Text))
+            {
+                field.SetValue(script, Build.Object(field.Name, parent: parent).AddComponent<UnityEngine.UI.Text>());
+            }
+        }
+    }
+
     protected static int Count(string tag) => GameObject.FindGameObjectsWithTag(tag).Length;
 
     protected static int CountNamed(string name) => Object.FindObjectsOfType<Transform>().Count(t => t.name == name);

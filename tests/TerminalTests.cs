@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
@@ -40,14 +39,9 @@ public class TerminalTests : Stage
                     m.ConnectGroup = connect;
                     m.QuestionPrefab = question;
                     m.ImageLevel = Enumerable.Range(0, 7).Select(i => new Sprite { name = "Level " + i }).ToArray();
-                    m.MissionName = Build.Object("Mission Name", parent: menuObject).AddComponent<Text>();
-                    m.MissionDescriptionText = Build.Object("Mission Description", parent: menuObject).AddComponent<Text>();
                     m.MissionButtonGO = Build.Object("Start Mission", parent: menuObject).AddComponent<Button>();
                 });
-                foreach (FieldInfo field in typeof(ComputerMenu).GetFields().Where(f => f.FieldType == typeof(GameObject) && f.GetValue(menu) == null))
-                {
-                    field.SetValue(menu, Build.Object(field.Name, parent: menuObject));
-                }
+                Fill(menu, menuObject);
                 menuObject.Activate();
             }
         };
