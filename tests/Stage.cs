@@ -78,6 +78,21 @@ public abstract class Stage
         }
     }
 
+    /// <summary>The dialogue box: its name label first, then the typed text with its choice buttons.</summary>
+    protected static DialogueScript DialogueBox()
+    {
+        GameObject box = Build.Object("Dialogue Box");
+        Build.Object("Name", parent: box).AddComponent<UnityEngine.UI.Text>();
+        GameObject text = Build.Object("Dialogue", parent: box);
+        text.AddComponent<UnityEngine.UI.Text>();
+        GameObject choices = Build.Object("Choice Canvas", parent: box);
+        choices.SetActive(false);
+        DialogueScript dialogue = text.Add<DialogueScript>(d => { d.ChoiceCanvas = choices; d.textSpeed = 0.05f; });
+        box.Activate();
+        Build.Object("Dialogue Manager").Activate().AddComponent<DialogueManager>();
+        return dialogue;
+    }
+
     protected static int Count(string tag) => GameObject.FindGameObjectsWithTag(tag).Length;
 
     protected static int CountNamed(string name) => Object.FindObjectsOfType<Transform>().Count(t => t.name == name);
