@@ -73,6 +73,15 @@ public class BossTests : Stage
         return main;
     }
 
+    /// <summary>A boss without the spawn effect, put straight into one attack.</summary>
+    Boss1Main Attacking(int phase)
+    {
+        Boss1Main boss = Boss(spawnEffect: false);
+        boss.phase = phase;
+        boss.phaseCooldown2 = boss.phaseCooldown;
+        return boss;
+    }
+
     static Collider2D Bullet()
     {
         GameObject bullet = Build.Object("Bullet", "PlayerBullet");
@@ -155,9 +164,7 @@ public class BossTests : Stage
     [Fact]
     public void ClusterBulletsFlyOutwardTowardTheirShootPoints()
     {
-        Boss1Main boss = Boss(spawnEffect: false);
-        boss.phase = 1;
-        boss.phaseCooldown2 = 9;
+        Boss1Main boss = Attacking(1);
         Host.Step();
         ClusterBullet[] bullets = Object.FindObjectsOfType<ClusterBullet>();
         Assert.Equal(4, bullets.Length);
@@ -175,9 +182,7 @@ public class BossTests : Stage
     [Fact]
     public void BombsReachTheirTargetAndBecomeAnExplosionThatGrowsAndGoes()
     {
-        Boss1Main boss = Boss(spawnEffect: false);
-        boss.phase = 2;
-        boss.phaseCooldown2 = 9;
+        Boss1Main boss = Attacking(2);
         Host.Step();
         boss.active = false;
         BossBomb bomb = Object.FindObjectsOfType<BossBomb>().First(b => b.target == player.transform.position);
@@ -195,9 +200,7 @@ public class BossTests : Stage
     [Fact]
     public void ATimeStopFreezesTheBossItsBulletsAndBombsUntilItLeaves()
     {
-        Boss1Main boss = Boss(spawnEffect: false);
-        boss.phase = 1;
-        boss.phaseCooldown2 = 9;
+        Boss1Main boss = Attacking(1);
         Host.Step();
         ClusterBullet bullet = Object.FindObjectOfType<ClusterBullet>();
         GameObject bomb = Object.Instantiate(boss.bombPrefab, Vector3.zero, Quaternion.identity);
