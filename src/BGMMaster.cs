@@ -96,7 +96,7 @@ public class BGMMaster : MonoBehaviour
     {
         if (!paused)
         {
-            // The first call saves the playback position before stopping.
+            // The first call saves the clip and the playback position before stopping.
             audioTime = audioPlayer.time;
             pausedAudioClip = currentAudioClip;
             stopSound();

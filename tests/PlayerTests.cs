@@ -9,8 +9,11 @@ public class PlayerTests : Stage
     PlayerScript Player(System.Action<PlayerStats> levels = null)
     {
         DataTransfer dt = Build.DataTransfer(1, 1);
-        levels?.Invoke(dt.GetPlayerStats());
-        dt.GetPlayerStats().UpdatePlayerStats();
+        if (levels != null)
+        {
+            levels(dt.GetPlayerStats());
+            dt.GetPlayerStats().UpdatePlayerStats();
+        }
         Build.Camera();
         GameObject player = Build.Player("Player 1");
         gameMaster = Build.GameMaster(player);

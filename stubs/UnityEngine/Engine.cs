@@ -28,7 +28,6 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None,
         A,
         F,
         R,
@@ -93,14 +92,6 @@ namespace UnityEngine
             Screen.width = width;
             Screen.height = height;
             fullScreen = fullscreen;
-        }
-
-        internal static void Reset()
-        {
-            SetResolution(1920, 1080, false);
-            QualitySettings.vSyncCount = 0;
-            AudioListener.volume = 1;
-            Cursor.visible = true;
         }
     }
 
@@ -182,10 +173,7 @@ namespace UnityEngine
 
         public Material(Shader shader)
         {
-            this.shader = shader;
         }
-
-        public Shader shader { get; }
 
         public void SetFloat(string name, float value) => floats[name] = value;
         public float GetFloat(string name) => floats.TryGetValue(name, out float value) ? value : 0;
@@ -380,11 +368,7 @@ namespace UnityEngine
         public static void Label(Rect position, string text, GUIStyle style) => lastLabel = text;
     }
 
-    public class YieldInstruction
-    {
-    }
-
-    public class WaitForSeconds : YieldInstruction
+    public class WaitForSeconds
     {
         internal readonly float seconds;
 

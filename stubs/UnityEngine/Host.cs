@@ -60,7 +60,10 @@ namespace UnityEngine
             Time.Reset();
             Input.Reset();
             PlayerPrefs.DeleteAll();
-            Screen.Reset();
+            Screen.SetResolution(1920, 1080, false);
+            QualitySettings.vSyncCount = 0;
+            AudioListener.volume = 1;
+            Cursor.visible = true;
             Random.InitState(0);
         }
 
@@ -136,7 +139,7 @@ namespace UnityEngine
                         b.awoken = true;
                         Call(b, "Awake");
                     }
-                    bool on = live && b.enabled && g.Live && g.activeInHierarchy;
+                    bool on = live && b.enabled;
                     if (on && !b.on)
                     {
                         b.on = true;
@@ -160,7 +163,7 @@ namespace UnityEngine
                 for (Type t = type; method == null && t != typeof(MonoBehaviour); t = t.BaseType)
                 {
                     method = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-                        .FirstOrDefault(m => m.Name == name && m.GetParameters().Length <= 2);
+                        .FirstOrDefault(m => m.Name == name);
                 }
                 methods[(type, name)] = method;
             }

@@ -173,7 +173,6 @@ namespace UnityEngine
 
         public static Color white => new Color(1, 1, 1, 1);
         public static implicit operator Color(Color32 c) => new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f);
-        public override string ToString() => $"RGBA({r:0.000}, {g:0.000}, {b:0.000}, {a:0.000})";
     }
 
     public struct Color32
