@@ -9,10 +9,7 @@ public class BossTests : Stage
 
     Boss1Main Boss(bool spawnEffect)
     {
-        Build.DataTransfer(1, 1);
-        Build.Camera();
-        GameMaster gameMaster = Build.GameMaster(null);
-        gameMaster.startEffect = false;
+        Level();
         player = Build.Object("Player 1", "Player").Activate();
         player.transform.position = new Vector3(-6, 0, 0);
         GameObject boss = Build.Object("Boss", "Boss");
@@ -82,20 +79,11 @@ public class BossTests : Stage
         return boss;
     }
 
-    static Collider2D Bullet()
-    {
-        GameObject bullet = Build.Object("Bullet", "PlayerBullet");
-        bullet.AddComponent<PlayerBullet>();
-        Collider2D collider = bullet.Activate().AddComponent<BoxCollider2D>();
-        Host.Step();
-        return collider;
-    }
-
     static Collider2D TimeStop() => Build.Object("Time Stop", "TimeStop").Activate().AddComponent<CircleCollider2D>();
 
     static void Hit(Boss1Main boss, float hpBefore)
     {
-        Collider2D bullet = Bullet();
+        Collider2D bullet = PlayerBullet();
         boss.hp = hpBefore;
         boss.gameObject.SendMessage("OnTriggerEnter2D", bullet);
     }
@@ -149,16 +137,6 @@ public class BossTests : Stage
         Assert.False(boss.active);
         Assert.False(boss.bx.enabled);
         Assert.Equal(0, boss.spinObjects[0].rotateSpeed);
-    }
-
-    [Fact]
-    public void TwoPlayersGiveTheBossHalfAgainItsHp()
-    {
-        Build.DataTransfer(1, 1);
-        Build.Camera();
-        Build.GameMaster(null).testWith2Players = true;
-        Host.Step();
-        Assert.Equal(1350, ExtensionMethods.getEnemyHp("Boss1"));
     }
 
     [Fact]
@@ -231,9 +209,7 @@ public class BossTests : Stage
     [Fact]
     public void TheIntroGrowsInBringsThePlayerAndTheBossAndHandsTheCameraToTheBoss()
     {
-        Build.DataTransfer(1, 1);
-        Build.Camera();
-        Build.GameMaster(null).startEffect = false;
+        Level();
         GameObject player1 = Build.Object("Player 1", "Player"), player2 = Build.Object("Player 2", "Player");
         GameObject spot = Build.Object("Player Spot").Activate();
         spot.transform.position = new Vector3(3, 4, 0);

@@ -3,23 +3,6 @@ using Xunit;
 
 public class EnemyTests : Stage
 {
-    GameMaster Level(bool twoPlayers = false)
-    {
-        Build.DataTransfer(1, 1);
-        Build.Camera();
-        GameMaster gameMaster = Build.GameMaster(null);
-        gameMaster.startEffect = false;
-        gameMaster.testWith2Players = twoPlayers;
-        return gameMaster;
-    }
-
-    static Collider2D Bullet()
-    {
-        GameObject bullet = Build.Object("Bullet", "PlayerBullet");
-        bullet.AddComponent<PlayerBullet>();
-        return bullet.Activate().AddComponent<BoxCollider2D>();
-    }
-
     static GameObject Door(int id)
     {
         GameObject door = Build.Object("Door " + id, "Door");
@@ -42,8 +25,7 @@ public class EnemyTests : Stage
         GameObject firstDoor = Door(1), secondDoor = Door(1), otherDoor = Door(2);
         GameObject tankA = Tank("Tank A", 1), tankB = Tank("Tank B", 1);
         EnemiesScript enemy = tankA.GetComponent<EnemiesScript>();
-        Collider2D early = Bullet();
-        Host.Step();
+        Collider2D early = PlayerBullet();
         tankA.SendMessage("OnTriggerEnter2D", early);
         Host.Step();
         Assert.Equal(5, enemy.hp);
@@ -55,8 +37,7 @@ public class EnemyTests : Stage
         Assert.True(early == null);
 
         enemy.hp = 1;
-        Collider2D last = Bullet();
-        Host.Step();
+        Collider2D last = PlayerBullet();
         tankA.SendMessage("OnTriggerEnter2D", last);
         Host.Step();
         Assert.True(tankA == null);
@@ -146,7 +127,7 @@ public class EnemyTests : Stage
         Level();
         GameObject wall = Build.Object("Wall", "Wall").Activate();
         wall.AddComponent<Wall>();
-        Collider2D playerBullet = Bullet();
+        Collider2D playerBullet = PlayerBullet();
         Collider2D enemyBullet = Build.Object("Enemy Bullet", "EnemyBullet").Activate().AddComponent<BoxCollider2D>();
         wall.SendMessage("OnTriggerEnter2D", playerBullet);
         wall.SendMessage("OnTriggerEnter2D", enemyBullet);

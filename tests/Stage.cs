@@ -93,6 +93,27 @@ public abstract class Stage
         return dialogue;
     }
 
+    /// <summary>A level with its GameMaster (no intro), which the enemy hp table needs.</summary>
+    protected static GameMaster Level(bool twoPlayers = false)
+    {
+        Build.DataTransfer(1, 1);
+        Build.Camera();
+        GameMaster gameMaster = Build.GameMaster(null);
+        gameMaster.startEffect = false;
+        gameMaster.testWith2Players = twoPlayers;
+        return gameMaster;
+    }
+
+    /// <summary>A player bullet that has started, so it carries PlayerStats' damage.</summary>
+    protected static Collider2D PlayerBullet()
+    {
+        GameObject bullet = Build.Object("Bullet", "PlayerBullet");
+        bullet.AddComponent<PlayerBullet>();
+        Collider2D collider = bullet.Activate().AddComponent<BoxCollider2D>();
+        Host.Step();
+        return collider;
+    }
+
     protected static int Count(string tag) => GameObject.FindGameObjectsWithTag(tag).Length;
 
     protected static int CountNamed(string name) => Object.FindObjectsOfType<Transform>().Count(t => t.name == name);
