@@ -117,7 +117,7 @@ public class CameraScript : MonoBehaviour
                 shakeTime -= 0.1f;
                 if(shakeTime > 0)
                 {
-                    transform.Translate(new Vector3(Random.Range(-0.2f, 0.2f), Random.Range(-0.2f, 0.2f), -10));
+                    transform.Translate(new Vector3(Random.Range(-0.2f, 0.2f), Random.Range(-0.2f, 0.2f), 0));
                 }
                 else
                 {

@@ -61,6 +61,7 @@ public class CameraTests : Stage
         int shaken = StepUntil(() => !Private<bool>(view, "shaking"), 40);
         Assert.InRange(shaken, 29, 31);
         Assert.Equal(3, view.shakeTime);
+        Assert.Equal(-10, camera.transform.position.z);
     }
 
     [Fact]
