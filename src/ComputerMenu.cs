@@ -126,11 +126,10 @@ public class ComputerMenu : MonoBehaviour
         //connection with player 2
         if (player2connected == false)
         {
-            // Any of these connects player 2, including player 1's A button. Only player 2's B
-            // button disconnects.
+            // Player 2's arrow keys or A button connect player 2. Only player 2's B button
+            // disconnects.
             if (InputManager.Player2ArrowKeyPressed() == true || 
-                InputManager.Player2AButton() == true || 
-                InputManager.Player1AButton() == true)
+                InputManager.Player2AButton() == true)
             {
                 player2connected = true;
                 Player2Connected.SetActive(player2connected);
@@ -428,6 +427,7 @@ public class ComputerMenu : MonoBehaviour
             }
             text = reader.ReadLine();
         }
+        reader.Close();
 
         //now you know what  has been completed
 

@@ -6,6 +6,9 @@ using UnityEngine;
 public class EnemiesScript : MonoBehaviour
 {
     public float hp;
+    // difficultyUp's scaling, kept for the table hp that replaces hp when the grace period ends.
+    [HideInInspector]
+    public float hpScale = 1;
 
     float invincibleTime;
     bool canKill;
@@ -31,9 +34,9 @@ public class EnemiesScript : MonoBehaviour
             canKill = true;
             if (chosenMonster != "None")
             {
-                // This overwrites the inspector hp and any scaling applied before the grace period
-                // ends; None keeps the inspector value.
-                hp = ExtensionMethods.getEnemyHp(chosenMonster);
+                // This overwrites the inspector hp with the table value, scaled by any difficultyUp;
+                // None keeps the inspector value.
+                hp = Mathf.RoundToInt(ExtensionMethods.getEnemyHp(chosenMonster) * hpScale);
             }
          
         }

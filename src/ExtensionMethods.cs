@@ -128,6 +128,7 @@ public static class ExtensionMethods
             enemyHp *= 1.5f;
             int enemyHp2 = Mathf.RoundToInt(enemyHp);
             i.hp = enemyHp2;
+            i.hpScale *= 1.5f;
         }
 
     }

@@ -56,6 +56,16 @@ public class GameMaster : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
+        //might be dangerous if there's no data transfer
+        // It is found for the two-player test too, as the way back to the hub comes from it.
+        if((GameObject.FindGameObjectWithTag("Data Transfer") != null))
+        {
+            dt = GameObject.FindGameObjectWithTag("Data Transfer").GetComponent<DataTransfer>();
+            // If no DataTransfer exists, player2Check stays false and the game runs with one
+            // player.
+            player2Check = dt.GetPlayer2Connected();
+        }
+
         //debug for testing 2 players
         if (testWith2Players)
         {
@@ -64,15 +74,6 @@ public class GameMaster : MonoBehaviour
         }
         else
         {
-            //might be dangerous if there's no data transfer
-            if((GameObject.FindGameObjectWithTag("Data Transfer") != null))
-            {
-                dt = GameObject.FindGameObjectWithTag("Data Transfer").GetComponent<DataTransfer>();
-                // If no DataTransfer exists, player2Check stays false and the game runs with one
-                // player.
-                player2Check = dt.GetPlayer2Connected();
-            }
-            
             if (player2Check)
             {
                 playerCount = 2;
@@ -217,10 +218,11 @@ public class GameMaster : MonoBehaviour
 
         if (Input.GetKey(KeyCode.R) || Input.GetButton("Player 1 Back") || Input.GetButton("Player 2 Back"))
         {
-            lastpressed = KeyCode.R;
-            // Retry only works after a loss; R is still recorded, but no effect starts otherwise.
+            // Retry only works after a loss; otherwise R is not recorded, so it cannot turn a quit
+            // into a reload.
             if (gameOver)
             {
+                lastpressed = KeyCode.R;
                 //quitting in game sets endLevel to true, set up triggers pixelization
                 if (!endLevel)
                 {

@@ -237,7 +237,8 @@ public class GauntletMain : MonoBehaviour
                     {
                         phaseText.text = "Hacking success!\n\nBut you took " + takenHits + " hits lol\n\nPress Esc to disconnect\nor R to retry";
                     }
-                    blackScreen.CrossFadeAlpha(1, 3f, false);
+                    // The fade ignores timeScale, which is frozen below.
+                    blackScreen.CrossFadeAlpha(1, 3f, true);
                     playGauntlet = false;
                     isGameOver = true;
                     // Freezing time stops FixedUpdate, so this branch runs once. Update still

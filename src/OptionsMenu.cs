@@ -41,17 +41,17 @@ public class OptionsMenu : MonoBehaviour {
 		SFXSource = SoundObject.transform.Find("SoundEffectMaster").GetComponent<AudioSource>();
 		brightness = GameObject.FindGameObjectWithTag ("MainCamera").GetComponent<Brightness> ();
 
-		// PlayerPrefs returns 0 for a missing key, so on a first run the sliders start at 0,
-		// fullscreen and vsync are off, and the dropdown is at index 0.
+		// PlayerPrefs returns 0 for a missing key, so on a first run fullscreen and vsync are
+		// off and the dropdown is at index 0; the sliders start full.
 		screenHeightState = PlayerPrefs.GetInt("screenHeightState");
 		screenWidthState  = PlayerPrefs.GetInt("screenWidthState");
 		resolutionDropdown.value = PlayerPrefs.GetInt ("dropdownValueState");
 		VsyncState = PlayerPrefs.GetInt ("VsyncState");
 		fullScreenState = PlayerPrefs.GetInt("fullScreenState");
-		masterSliderState = PlayerPrefs.GetFloat ("masterSliderState");
-		sfxSliderState = PlayerPrefs.GetFloat ("sfxSliderState");
-		bgmSliderState = PlayerPrefs.GetFloat ("bgmSliderState");
-		brightnessSliderState = PlayerPrefs.GetFloat ("brightnessSliderState");
+		masterSliderState = PlayerPrefs.GetFloat ("masterSliderState", 1);
+		sfxSliderState = PlayerPrefs.GetFloat ("sfxSliderState", 1);
+		bgmSliderState = PlayerPrefs.GetFloat ("bgmSliderState", 1);
+		brightnessSliderState = PlayerPrefs.GetFloat ("brightnessSliderState", 1);
 
 		bgmMaster = GameObject.FindGameObjectWithTag ("BGMMaster").GetComponent<BGMMaster> ();
 

@@ -45,8 +45,8 @@ public class PlayerMovement3D : MonoBehaviour
             Vector3 Position = rb.transform.position;
             // Steps follow the parent's right and forward axes, so input is relative to the
             // parent's facing.
-            Position += rb.transform.parent.right * InputManager.Player1LHorizontal() * Time.fixedDeltaTime * speed;
-            Position += rb.transform.parent.forward * InputManager.Player1LVertical() * Time.fixedDeltaTime * speed;
+            Position += rb.transform.parent.right * InputManager.Player1LHorizontal() * Time.deltaTime * speed;
+            Position += rb.transform.parent.forward * InputManager.Player1LVertical() * Time.deltaTime * speed;
 
             if (InputManager.Player1LHorizontal() == 0 && InputManager.Player1LVertical() == 0)
             {

@@ -229,9 +229,9 @@ public class PlayerScript : MonoBehaviour
                 //Get the angles when using the right stick.
                 radians += Mathf.Atan2(verticalShooting, horizontalShooting) * Mathf.Rad2Deg;
 
-                //If the angles are big enough, that means you are actually using the joystick to look at a direction.
+                //If the stick is pushed far enough, that means you are actually using the joystick to look at a direction.
                 //So look at that direction
-                if (radians > 0.19f || radians < -0.19f)
+                if (new Vector2(horizontalShooting, verticalShooting).magnitude > 0.19f)
                 {
                     transform.rotation = Quaternion.AngleAxis(radians, Vector3.forward);
                 }

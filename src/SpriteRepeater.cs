@@ -70,9 +70,10 @@ public class SpriteRepeater : MonoBehaviour
         {
             // Every child, including the old template, is removed on each edit-mode Update before
             // the tiles are rebuilt.
-            foreach (Transform child in transform)
+            // Backwards, as each DestroyImmediate removes its child from the list at once.
+            for (int i = transform.childCount - 1; i >= 0; i--)
             {
-                DestroyImmediate(child.gameObject);
+                DestroyImmediate(transform.GetChild(i).gameObject);
             }
             sprite.enabled = true;
             childPrefab = new GameObject();

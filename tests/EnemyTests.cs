@@ -137,15 +137,21 @@ public class EnemyTests : Stage
     }
 
     [Fact]
-    public void DifficultyUpRaisesEveryEnemyUnderTheParentByHalfRounded()
+    public void DifficultyUpRaisesEveryEnemyUnderTheParentByHalfRoundedAndKeepsItOverTheTableHp()
     {
+        Level();
         GameObject parent = Build.Object("Room");
         EnemiesScript strong = Build.Object("Strong", parent: parent).Add<EnemiesScript>(e => e.hp = 20);
         GameObject hidden = Build.Object("Hidden", parent: parent);
         hidden.SetActive(false);
         EnemiesScript weak = hidden.Add<EnemiesScript>(e => e.hp = 3);
+        EnemiesScript tank = Build.Object("Tank", parent: parent).Add<EnemiesScript>(e => e.monsterName = EnemiesScript.monsters.Tank);
         ExtensionMethods.difficultyUp(parent);
         Assert.Equal(30, strong.hp);
         Assert.Equal(4, weak.hp);
+        parent.Activate();
+        Host.Step(10);
+        Assert.Equal(30, strong.hp);
+        Assert.Equal(30, tank.hp);
     }
 }

@@ -97,6 +97,7 @@ public class GauntletTests : Stage
         StepUntil(() => Time.timeScale == 0, 60);
         Assert.Equal("Hacking success!\n\nBut you took 1 hits lol\n\nPress Esc to disconnect\nor R to retry", gauntlet.phaseText.text);
         Assert.Equal(1, gauntlet.blackScreen.targetAlpha);
+        Assert.True(gauntlet.blackScreen.fadeIgnoresTimeScale);
         float frozen = Time.time;
         Host.Step(5);
         Assert.Equal(frozen, Time.time);

@@ -95,6 +95,16 @@ public class MissionTests : Stage
     }
 
     [Fact]
+    public void EscInALevelSetToTestTwoPlayersStillReturnsToTheHub()
+    {
+        Level(twoPlayers: true);
+        Host.Step();
+        Input.SetKey(KeyCode.Escape, true);
+        StepUntil(() => loaded.Count == 2);
+        Assert.Equal("Hub Day 1 Single", loaded[0]);
+    }
+
+    [Fact]
     public void TimeLimitAlertsThenCountsDownAndKillsThePlayers()
     {
         Build.DataTransfer(1, 1);

@@ -11,17 +11,8 @@ public class OptionsTests : Stage
         return brightness;
     }
 
-    [Fact]
-    public void SavedSettingsFillTheControlsAndTheSlidersDriveTheVolumesAndBrightness()
+    static OptionsMenu Options()
     {
-        PlayerPrefs.SetInt("fullScreenState", 1);
-        PlayerPrefs.SetInt("VsyncState", 2);
-        PlayerPrefs.SetInt("dropdownValueState", 9);
-        PlayerPrefs.SetFloat("masterSliderState", 0.8f);
-        PlayerPrefs.SetFloat("bgmSliderState", 0.6f);
-        PlayerPrefs.SetFloat("sfxSliderState", 0.4f);
-        PlayerPrefs.SetFloat("brightnessSliderState", 1.2f);
-        Brightness brightness = Brightness();
         GameObject optionsObject = Build.Object("Options");
         Slider Slider(string name) => Build.Object(name, parent: optionsObject).AddComponent<Slider>();
         OptionsMenu options = optionsObject.Add<OptionsMenu>(o =>
@@ -35,6 +26,21 @@ public class OptionsTests : Stage
             o.BrightnessSlider = Slider("Brightness");
         });
         optionsObject.Activate();
+        return options;
+    }
+
+    [Fact]
+    public void SavedSettingsFillTheControlsAndTheSlidersDriveTheVolumesAndBrightness()
+    {
+        PlayerPrefs.SetInt("fullScreenState", 1);
+        PlayerPrefs.SetInt("VsyncState", 2);
+        PlayerPrefs.SetInt("dropdownValueState", 9);
+        PlayerPrefs.SetFloat("masterSliderState", 0.8f);
+        PlayerPrefs.SetFloat("bgmSliderState", 0.6f);
+        PlayerPrefs.SetFloat("sfxSliderState", 0.4f);
+        PlayerPrefs.SetFloat("brightnessSliderState", 1.2f);
+        Brightness brightness = Brightness();
+        OptionsMenu options = Options();
         Assert.True(options.FullScreenToggle.isOn);
         Assert.False(options.VsyncToggle.isOn);
         Assert.Equal(9, options.resolutionDropdown.value);
@@ -69,6 +75,18 @@ public class OptionsTests : Stage
         options.setResolution();
         Assert.Equal(800, Screen.width);
         Assert.Equal(0, PlayerPrefs.GetInt("dropdownValueState"));
+    }
+
+    [Fact]
+    public void WithNothingSavedTheVolumesAndBrightnessStartFull()
+    {
+        Brightness brightness = Brightness();
+        Options();
+        Host.Step();
+        Assert.Equal(1, AudioListener.volume);
+        Assert.Equal(1, MusicSource.volume);
+        Assert.Equal(1, EffectsSource.volume);
+        Assert.Equal(1, brightness.brightness);
     }
 
     [Theory]

@@ -83,6 +83,21 @@ public class PlayerTests : Stage
         Assert.True(player == null);
     }
 
+    [Fact]
+    public void TheRightStickAimsTheControllerPlayerStraightRightToo()
+    {
+        PlayerScript player = Player();
+        player.useController = true;
+        StepUntil(() => player.active);
+        Input.SetAxis("Player 1 RJVertical", 1);
+        Host.Step();
+        Assert.Equal(1, player.transform.right.y, 3);
+        Input.SetAxis("Player 1 RJVertical", 0);
+        Input.SetAxis("Player 1 RJHorizontal", 1);
+        Host.Step();
+        Assert.Equal(1, player.transform.right.x, 3);
+    }
+
     [Theory]
     [InlineData(0, 0, 1)]
     [InlineData(1, 1, 2)]

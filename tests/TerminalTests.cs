@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -71,6 +72,8 @@ public class TerminalTests : Stage
         Assert.Equal("Mission 2", second.GetChild(0).GetChild(0).GetComponent<Text>().text);
         Assert.Equal(menu.ImageLevel[2], second.GetComponent<Image>().sprite);
         Shows(menu.MainMenuGroup);
+        // The save file is closed once read, so it can be written again.
+        new FileStream("Save/Save Information.csv", FileMode.Open, FileAccess.ReadWrite, FileShare.None).Dispose();
         Assert.Equal(menu.MenuFirstSelected, EventSystem.current.currentSelectedGameObject);
         Assert.Equal(Music.BGMMusics[1], MusicSource.clip);
 
@@ -101,6 +104,8 @@ public class TerminalTests : Stage
         dt.SetNewMissionNames("Mission 2");
         Open();
         Assert.Equal(new[] { "Mission 1", "Mission 2", "Survival Entry" }, Entries);
+        Press("Player 1 AButton");
+        Assert.False(dt.GetPlayer2Connected());
         Press("Player 2 AButton");
         Assert.True(dt.GetPlayer2Connected());
         Assert.True(menu.Player2Connected.activeSelf);

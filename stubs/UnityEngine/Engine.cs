@@ -116,7 +116,7 @@ namespace UnityEngine
         static readonly Dictionary<string, float> values = new Dictionary<string, float>();
 
         public static int GetInt(string key) => (int)GetFloat(key);
-        public static float GetFloat(string key) => values.TryGetValue(key, out float value) ? value : 0;
+        public static float GetFloat(string key, float defaultValue = 0) => values.TryGetValue(key, out float value) ? value : defaultValue;
         public static void SetInt(string key, int value) => values[key] = value;
         public static void SetFloat(string key, float value) => values[key] = value;
         public static void DeleteAll() => values.Clear();

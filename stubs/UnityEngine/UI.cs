@@ -8,10 +8,15 @@ namespace UnityEngine.UI
     public class Graphic : Behaviour
     {
         public Color color { get; set; } = Color.white;
-        /// <summary>The alpha the last CrossFadeAlpha aims at.</summary>
+        /// <summary>The alpha the last CrossFadeAlpha aims at, and whether that fade runs while time is frozen.</summary>
         public float targetAlpha { get; private set; } = 1;
+        public bool fadeIgnoresTimeScale { get; private set; }
 
-        public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) => targetAlpha = alpha;
+        public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale)
+        {
+            targetAlpha = alpha;
+            fadeIgnoresTimeScale = ignoreTimeScale;
+        }
     }
 
     public class Text : Graphic
