@@ -140,11 +140,11 @@ public class CameraScript : MonoBehaviour
             {
                 if (count == 0)
                 {
-                    player1 = obj.gameObject;
+                    player1 = obj;
                 }
                 else if (count == 1)
                 {
-                    player2 = obj.gameObject;
+                    player2 = obj;
                 }
                 count += 1;
             }

@@ -422,7 +422,7 @@ public class ComputerMenu : MonoBehaviour
 
             if (words[0] == plevelCheck)
             {
-                 levelsCompleted = System.Convert.ToInt32(words[1].ToString());
+                 levelsCompleted = System.Convert.ToInt32(words[1]);
                 break;
             }
             text = reader.ReadLine();

@@ -28,7 +28,7 @@ public class Door : MonoBehaviour
             {
                 if (target.GetComponent<Door>().id == id)
                 {
-                    Destroy(target.gameObject);
+                    Destroy(target);
                 }
             }
 

@@ -257,17 +257,17 @@ public class GauntletMain : MonoBehaviour
         g = GameObject.FindGameObjectsWithTag("Enemy");
         foreach (GameObject e in g)
         {
-            Destroy(e.gameObject);
+            Destroy(e);
         }
         g = GameObject.FindGameObjectsWithTag("EnemyBullet");
         foreach (GameObject e in g)
         {
-            Destroy(e.gameObject);
+            Destroy(e);
         }
         g = GameObject.FindGameObjectsWithTag("SuicideBomber");
         foreach (GameObject e in g)
         {
-            Destroy(e.gameObject);
+            Destroy(e);
         }
     }
 

@@ -145,7 +145,7 @@ public class PlayerScript : MonoBehaviour
             sr.color = new Color(sr.color.r, sr.color.g, sr.color.b, 1);
             CC2D.enabled = true;
 
-            GameObject gonnaBeAfterImage = Instantiate(afterImagePrefab, transform.position, Quaternion.identity) as GameObject;
+            GameObject gonnaBeAfterImage = Instantiate(afterImagePrefab, transform.position, Quaternion.identity);
             gonnaBeAfterImage.GetComponent<AfterImage>().player = gameObject;
         }
     }
@@ -158,7 +158,7 @@ public class PlayerScript : MonoBehaviour
         shieldUses = dttmp.GetPlayerStats().BubbleShieldUses;
         timeStopUses = dttmp.GetPlayerStats().SystemFreezeUses;
 
-        maxhp = hp = (int)(dttmp.GetPlayerStats().GetHealth());
+        maxhp = hp = (int)dttmp.GetPlayerStats().GetHealth();
         playerSpeed = dttmp.GetPlayerStats().Speed;
     }
 
@@ -180,7 +180,7 @@ public class PlayerScript : MonoBehaviour
                 sr.color = new Color(sr.color.r, sr.color.g, sr.color.b, 1);
                 CC2D.enabled = true;
                 active = true;
-                GameObject gonnaBeAfterImage = Instantiate(afterImagePrefab, transform.position, Quaternion.identity) as GameObject;
+                GameObject gonnaBeAfterImage = Instantiate(afterImagePrefab, transform.position, Quaternion.identity);
                 gonnaBeAfterImage.GetComponent<AfterImage>().player = gameObject;
             }
         }
@@ -565,10 +565,10 @@ public class PlayerScript : MonoBehaviour
     {
         // canFire holds an absolute time, so a fire rate of 0.1 allows at most 10 shots per second
         // while the button is held.
-        if ((Time.time) > canFire)
+        if (Time.time > canFire)
 		{
             transMe.doIt();
-			GameObject bullet = Instantiate(playerBullet, bulletSpawner.position, bulletSpawner.rotation) as GameObject;
+			GameObject bullet = Instantiate(playerBullet, bulletSpawner.position, bulletSpawner.rotation);
             // Stops the bullet from colliding with the player's own BoxCollider2D as it spawns.
             Physics2D.IgnoreCollision(bullet.GetComponent<BoxCollider2D>(), playerCollider);
 			bullet.GetComponent<Rigidbody2D>().AddForce(transform.right * playerBulletSpeed);

@@ -97,13 +97,13 @@ public class SurvivalSpawner : MonoBehaviour
             {
                 // Set before Instantiate so the spawned copy already carries this enemy prefab.
                 spawnOneEnemyPrefab.GetComponent<OneEnemySpawner>().enemyPrefab = enemyGameObject;
-                GameObject enemyToSpawn = Instantiate(spawnOneEnemyPrefab, spawnPoint.position, Quaternion.identity) as GameObject;
+                GameObject enemyToSpawn = Instantiate(spawnOneEnemyPrefab, spawnPoint.position, Quaternion.identity);
                 // The spawner's id is handed on so the spawned enemy can be matched to a door.
                 enemyToSpawn.GetComponent<OneEnemySpawner>().spawnedEnemyId = spawnedEnemyId;
             }
             else
             {
-                GameObject enemyToSpawn = Instantiate(enemyGameObject, spawnPoint.position, Quaternion.identity) as GameObject;
+                GameObject enemyToSpawn = Instantiate(enemyGameObject, spawnPoint.position, Quaternion.identity);
 
                 enemyToSpawn.GetComponent<OnDestroyedScript>().doorId = spawnedEnemyId;
             }
@@ -117,12 +117,12 @@ public class SurvivalSpawner : MonoBehaviour
             if (spawnAnimation == true)
             {
                 spawnOneEnemyPrefab.GetComponent<OneEnemySpawner>().enemyPrefab = enemyGameObject;
-                GameObject enemyToSpawn = Instantiate(spawnOneEnemyPrefab, spawnPoint.position, Quaternion.identity) as GameObject;
+                GameObject enemyToSpawn = Instantiate(spawnOneEnemyPrefab, spawnPoint.position, Quaternion.identity);
                 enemyToSpawn.GetComponent<OneEnemySpawner>().spawnedEnemyId = spawnedEnemyId;
             }
             else
             {
-                GameObject enemyToSpawn = Instantiate(enemyGameObject, spawnPoint.position, Quaternion.identity) as GameObject;
+                GameObject enemyToSpawn = Instantiate(enemyGameObject, spawnPoint.position, Quaternion.identity);
 
                 enemyToSpawn.GetComponent<OnDestroyedScript>().doorId = spawnedEnemyId;
             }
