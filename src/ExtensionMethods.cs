@@ -1,14 +1,10 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 public static class ExtensionMethods
 {
 
-    /// <summary>
-    /// Enemy hp here is the pre-scaling base; getEnemyHp scales it by player count.
-    /// </summary>
-    static Dictionary<string, int> h;
     //enemy hp can be changed here
+    // Enemy hp here is the pre-scaling base; getEnemyHp scales it by player count.
     //use name of enemies, which are in enemies script
     public static int followingEnemyHp = 2;
     public static int tankHp = 20;
@@ -124,10 +120,7 @@ public static class ExtensionMethods
 
         foreach (EnemiesScript i in enemies)
         {
-            float enemyHp = i.hp;
-            enemyHp *= 1.5f;
-            int enemyHp2 = Mathf.RoundToInt(enemyHp);
-            i.hp = enemyHp2;
+            i.hp = Mathf.RoundToInt(i.hp * 1.5f);
             i.hpScale *= 1.5f;
         }
 
@@ -161,19 +154,14 @@ public static class ExtensionMethods
                 hp = spawnerHp;
                 break;
         }
-        int hp2;
         // Only exactly two starting players raise hp; example: Tank 20 becomes 30. Needs a
         // GameMaster in the scene.
         if(GameObject.FindGameObjectWithTag("GameMaster").GetComponent<GameMaster>().playerCountAtStart == 2)
         {
             hp *= 1.5f;
-            hp2 = Mathf.RoundToInt(hp);
-        } else
-        {
-            hp2 = Mathf.RoundToInt(hp);
         }
 
-        return hp2;
+        return Mathf.RoundToInt(hp);
       
     }
 

@@ -184,7 +184,6 @@ public class UpgradeInformation : MonoBehaviour
         // The colour comes from the prefab's inner image with alpha forced to 1, so a filled box
         // is the prefab colour made fully opaque.
         Color color = GO_Prefab_Level_Box.transform.GetChild(0).GetChild(0).GetComponent<Image>().color;
-        Color originalcolor = color;
         color.a = 1;
 
         //Health
