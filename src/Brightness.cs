@@ -7,7 +7,7 @@ using UnityEngine;
 [AddComponentMenu("Image Effects/Custom/Brightness Effect")]
 public class Brightness : MonoBehaviour
 {
-	float brightnessTest;
+	float savedBrightness;
 	public Shader shaderDerp;
 	private Material m_Material;
 
@@ -42,11 +42,11 @@ public class Brightness : MonoBehaviour
 		if (!shaderDerp || !shaderDerp.isSupported)
 			enabled = false;
 
-		brightnessTest = PlayerPrefs.GetFloat("brightnessSliderState");
+		savedBrightness = PlayerPrefs.GetFloat("brightnessSliderState");
 		// PlayerPrefs returns 0 for a missing key, so 0 means nothing saved and 1.0 stays.
-		if(brightnessTest != 0)
+		if(savedBrightness != 0)
 		{
-			brightness = brightnessTest;
+			brightness = savedBrightness;
 		}
 	}
 	

@@ -13,7 +13,7 @@ public class GauntletSpawner : MonoBehaviour
     public int id;
     public int enemyId;
 
-    private int enemyCount;
+    private int prefabIndex;
     // Start is called before the first frame update
     void Start()
     {
@@ -31,14 +31,14 @@ public class GauntletSpawner : MonoBehaviour
                 // nothing. The counter is reset after the loop.
                 foreach (GameObject g in enemyPrefabs)
                 {
-                    if (enemyCount == enemyId)
+                    if (prefabIndex == enemyId)
                     {
                         // Spawned one unit further along z than the spawner.
                         Instantiate(g, new Vector3(transform.position.x, transform.position.y, transform.position.z + 1), Quaternion.identity);
                     }
-                    enemyCount += 1;
+                    prefabIndex += 1;
                 }
-                enemyCount = 0;
+                prefabIndex = 0;
                 spawnCooldown2 = spawnCooldown;
             }
         }

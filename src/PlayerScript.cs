@@ -100,7 +100,7 @@ public class PlayerScript : MonoBehaviour
 
     public GameObject afterImagePrefab;
 
-    DataTransfer dttmp;
+    DataTransfer dt;
 
     bool stageEnd = false;
 
@@ -115,7 +115,7 @@ public class PlayerScript : MonoBehaviour
         playerCollider = GetComponent<BoxCollider2D>();
 
         //dt - data transfer
-        dttmp = GameObject.FindGameObjectWithTag("Data Transfer").GetComponent<DataTransfer>();
+        dt = GameObject.FindGameObjectWithTag("Data Transfer").GetComponent<DataTransfer>();
 
         //player 1 always, player 2 only if it exists
         player1 = GameObject.Find("Player 1").GetComponent<PlayerScript>();
@@ -151,15 +151,15 @@ public class PlayerScript : MonoBehaviour
     }
 
     /// <summary>
-    /// Needs dttmp to be set first. Health is truncated to int, and hp and maxhp start equal.
+    /// Needs dt to be set first. Health is truncated to int, and hp and maxhp start equal.
     /// </summary>
     void PlayerStart()
     {
-        shieldUses = dttmp.GetPlayerStats().BubbleShieldUses;
-        timeStopUses = dttmp.GetPlayerStats().SystemFreezeUses;
+        shieldUses = dt.GetPlayerStats().BubbleShieldUses;
+        timeStopUses = dt.GetPlayerStats().SystemFreezeUses;
 
-        maxhp = hp = (int)dttmp.GetPlayerStats().GetHealth();
-        playerSpeed = dttmp.GetPlayerStats().Speed;
+        maxhp = hp = (int)dt.GetPlayerStats().GetHealth();
+        playerSpeed = dt.GetPlayerStats().Speed;
     }
 
     /// <summary>
@@ -224,16 +224,14 @@ public class PlayerScript : MonoBehaviour
 
             if (useController)
             {
-                float radians = 0;
-
                 //Get the angles when using the right stick.
-                radians += Mathf.Atan2(verticalShooting, horizontalShooting) * Mathf.Rad2Deg;
+                float angle = Mathf.Atan2(verticalShooting, horizontalShooting) * Mathf.Rad2Deg;
 
                 //If the stick is pushed far enough, that means you are actually using the joystick to look at a direction.
                 //So look at that direction
                 if (new Vector2(horizontalShooting, verticalShooting).magnitude > 0.19f)
                 {
-                    transform.rotation = Quaternion.AngleAxis(radians, Vector3.forward);
+                    transform.rotation = Quaternion.AngleAxis(angle, Vector3.forward);
                 }
 
                 //Shoot bullets
@@ -557,8 +555,8 @@ public class PlayerScript : MonoBehaviour
         Vector2 origin = transform.position;
         Vector2 direction = target - origin;
  
-        float radians = Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg;
-        transform.rotation = Quaternion.AngleAxis(radians, Vector3.forward);
+        float angle = Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg;
+        transform.rotation = Quaternion.AngleAxis(angle, Vector3.forward);
     }
 
     void shootBullets() 

@@ -3,7 +3,7 @@ using UnityEngine;
 public class makeMeTransparentNow : MonoBehaviour {
 
 	public SpriteRenderer sr;
-	float speed = 1;
+	float countdown = 1;
 	public float howFast;
 	bool done = true;
 
@@ -14,8 +14,8 @@ public class makeMeTransparentNow : MonoBehaviour {
 	void FixedUpdate(){
 
 		if (!done) {
-			speed -= howFast;
-			if (speed < 0) {
+			countdown -= howFast;
+			if (countdown < 0) {
 				sr.color = new Color (sr.color.r, sr.color.g, sr.color.b, 0);
 				done = true;
 			}
@@ -25,6 +25,6 @@ public class makeMeTransparentNow : MonoBehaviour {
 	public void doIt(){
 		done = false;
 		sr.color = new Color(sr.color.r, sr.color.g, sr.color.b, 1);
-		speed = 1;
+		countdown = 1;
 	}
 }
